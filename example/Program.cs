@@ -108,7 +108,7 @@ public static class Program
         pad.AddComponent<CircleCollider2D>().enabled = false;
         var lilyPad = pad.AddComponent<LilyPad>();
         lilyPad.lilyPad = pad;
-                lilyPad.movespeed = 0.5f;
+        lilyPad.movespeed = 0.5f;
         lilyPad.yCordSpawnpoint = 2;
         lilyPad.yCordOfNextSpawn = -1;
         lilyPad.yCordForLilyPadDestroy = -4.5f;
