@@ -107,21 +107,21 @@ public class Frog : MonoBehaviour
 
     void FrogJump()
     {
-        Vector2 directionArrow = new Vector2(AUTO_ArrowGameObject.transform.position.x, AUTO_ArrowGameObject.transform.position.y);
+        Vector2 arrowPosition = new Vector2(AUTO_ArrowGameObject.transform.position.x, AUTO_ArrowGameObject.transform.position.y);
         Vector2 frogPosition = new Vector2(transform.position.x, transform.position.y);
         // Casts from the frog toward the arrow's world position, up to 10 units, only against the
         // whatToHit layers.
-        RaycastHit2D hit = Physics2D.Raycast(frogPosition, directionArrow - frogPosition, 10f, whatToHit);
+        RaycastHit2D hit = Physics2D.Raycast(frogPosition, arrowPosition - frogPosition, 10f, whatToHit);
 
         if(hit.collider != null)
         {
-            var transform = hit.collider.GetComponent<Transform>();
-            if(transform != null)
+            var padTransform = hit.collider.GetComponent<Transform>();
+            if(padTransform != null)
             {
-                onLilyPadTransform = transform;
+                onLilyPadTransform = padTransform;
                 // 57.279... converts radians to degrees; dividing dx by dy gives the lean from
                 // vertical, for example dx 1, dy 1 gives about 45.
-                rotation = 57.27923627684964 * Mathf.Atan((onLilyPadTransform.position.x - this.transform.position.x)/(onLilyPadTransform.position.y - this.transform.position.y));
+                rotation = 57.27923627684964 * Mathf.Atan((onLilyPadTransform.position.x - transform.position.x)/(onLilyPadTransform.position.y - transform.position.y));
                 // Disables the pad's collider so the same pad cannot be hit again and score twice.
                 hit.collider.GetComponent<CircleCollider2D>().enabled = false;
                 AUTO_GameManager.score = AUTO_GameManager.score + 1;
