@@ -42,9 +42,7 @@ public class MusicManager : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        Scene scene = SceneManager.GetActiveScene();
-
-        if(scene.buildIndex == 0)
+        if(SceneManager.GetActiveScene().buildIndex == 0)
         {
             // Checking isPlaying stops the track from restarting every frame.
             if (!AUTO_Music[0].isPlaying)
